@@ -95,7 +95,7 @@ public static class TextureExtensions
         Vector3 color = new Vector3(Random.Range(red - cVar, red + cVar) + p, Random.Range(green - cVar, green + cVar) + p, Random.Range(blue - cVar, blue + cVar) + p);
         return new Color(color.x, color.y, color.z, alpha);
     }
-    public static Color GetPixel(float[] vals)
+    public static Color GetPixel(this float[] vals)
     {
         // vals holds red, green, blue, alpha, cVar and shadowVariation in that order, so it needs
         // at least six entries.
@@ -194,7 +194,7 @@ public static class TextureExtensions
         tex.LoadImage(System.IO.File.ReadAllBytes(filepath));
         return tex;
     }
-    public static bool SetImageAsTexture(Renderer renderer, Texture2D tex)
+    public static bool SetImageAsTexture(this Renderer renderer, Texture2D tex)
     {
         if (renderer == null || tex == null)
         {
