@@ -42,6 +42,10 @@ namespace UnityEngine
             List<T> found = Host.SceneComponents<T>();
             return found.Count > 0 ? found[0] : null;
         }
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return Host.SceneComponents<T>().ToArray();
+        }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
