@@ -63,10 +63,9 @@ public class Cell : Unit
             Rigidbody2D rigidBody = gameObject.GetComponent<Rigidbody2D>();
             if (CheckForObstacle(movingToo))  // if something in the way
             {
-                // These rotate the target position ±90° about the world origin, not about the
-                // cell.
-                Vector2 point1 = Quaternion.Euler(0, 0, 90) * movingToo;
-                Vector2 point2 = Quaternion.Euler(0, 0, -90) * movingToo;
+                // These turn the target position ±90° about the cell.
+                Vector2 point1 = origin + (Vector2)(Quaternion.Euler(0, 0, 90) * (movingToo - origin));
+                Vector2 point2 = origin + (Vector2)(Quaternion.Euler(0, 0, -90) * (movingToo - origin));
 
                 // A random swap, so neither side is always tried first.
                 if (Random.Range(0, 2) == 1)

@@ -3,8 +3,8 @@ using UnityEngine;
 public static class HeightMap
 {
     /// <summary>
-    /// Layered Perlin noise. amplitude and frequency are changed inside the pixel loop, so later
-    /// pixels start from values left by earlier ones whenever persistance or lacunarity is not 1.
+    /// Layered Perlin noise. Every pixel starts its octaves from the given amplitude and
+    /// frequency; the offsets shift the sampled area by that many pixels.
     /// </summary>
     public static Texture2D generate2DHeightMap(int width = 128, int height = 128, int xOffset = 0, int yOffset = 0, float scale = 1f, float frequency = 1f, float amplitude = 1f, float persistance = 1f, float lacunarity = 1f, int octaves = 1)
     {
@@ -18,18 +18,20 @@ public static class HeightMap
             {
                 float totalAmp = 0;
                 float sample = 0;
+                float octaveAmplitude = amplitude;
+                float octaveFrequency = frequency;
                 for (int i = 0; i < octaves; i++)
                 {
-                    totalAmp += amplitude;
+                    totalAmp += octaveAmplitude;
                     // The coordinates only reach 0..1/scale*frequency, so the texture shows a
-                    // small part of the noise field. xOffset and yOffset are not used.
-                    xCord = (float)x / width / scale * frequency; //scale makes the noise more zoomed in/out
-                    yCord = (float)y / height / scale * frequency;
+                    // small part of the noise field.
+                    xCord = (float)(x + xOffset) / width / scale * octaveFrequency; //scale makes the noise more zoomed in/out
+                    yCord = (float)(y + yOffset) / height / scale * octaveFrequency;
 
                     float noise = Mathf.PerlinNoise(xCord, yCord);
-                    sample += (noise) * amplitude; //sample our amplitude
-                    amplitude *= persistance;
-                    frequency *= lacunarity;
+                    sample += (noise) * octaveAmplitude; //sample our amplitude
+                    octaveAmplitude *= persistance;
+                    octaveFrequency *= lacunarity;
                 }
                 // This divides by the summed amplitudes, so with amplitude 1 and one octave the
                 // value is the raw noise.

@@ -38,9 +38,9 @@ public class MyFogOfWar : MonoBehaviour
         if(timer >= updateFog)
         {
             UpdateFog();
-            // Subtracts one second instead of resetting, so leftover time carries into the next
-            // interval.
-            timer--;
+            // Subtracts the interval instead of resetting, so leftover time carries into the next
+            // one.
+            timer -= updateFog;
         }
     }
     public void GetRevealers()

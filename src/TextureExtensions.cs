@@ -19,11 +19,9 @@ public static class TextureExtensions
                 // The int Random.Range excludes the upper bound, so p runs from -shadowVariation
                 // to shadowVariation - 1; with shadowVariation 0 it returns 0.
                 int p = Random.Range(-shadowVariation, shadowVariation);
-                // Normalizing keeps only the hue direction, so byte-scale inputs such as
-                // 245,210,203 end up near 0.66,0.57,0.55 and the brightness is lost; the alpha
-                // argument is never used here.
-                Vector3 color = new Vector3(Random.Range(red - cVar, red + cVar) + p, Random.Range(green - cVar, green + cVar) + p, Random.Range(blue - cVar, blue + cVar) + p).normalized;
-                tex.SetPixel(x, y, new Color(color.x, color.y, color.z));
+                // Byte-scale inputs such as 245,210,203 are scaled to 0..1, alpha too.
+                Vector3 color = new Vector3(Random.Range(red - cVar, red + cVar) + p, Random.Range(green - cVar, green + cVar) + p, Random.Range(blue - cVar, blue + cVar) + p) / 255f;
+                tex.SetPixel(x, y, new Color(color.x, color.y, color.z, alpha / 255f));
             }
         }
         tex.filterMode = FilterMode.Point;
@@ -44,8 +42,7 @@ public static class TextureExtensions
                 // The same p is added to all three channels, which shades the pixel darker or
                 // lighter without changing its hue much.
                 Vector3 color = new Vector3(Random.Range(red - cVar, red + cVar) + p, Random.Range(green - cVar, green + cVar) + p, Random.Range(blue - cVar, blue + cVar) + p);
-                // Alpha is not passed, so these textures are always opaque.
-                tex.SetPixel(x, y, new Color(color.x, color.y, color.z));
+                tex.SetPixel(x, y, new Color(color.x, color.y, color.z, alpha));
             }
         }
         tex.filterMode = FilterMode.Point;
@@ -62,7 +59,7 @@ public static class TextureExtensions
             {
                 float p = Random.Range(-shadowVariation, shadowVariation);
                 Vector3 color = new Vector3(Random.Range(red - cVar, red + cVar) + p, Random.Range(green - cVar, green + cVar) + p, Random.Range(blue - cVar, blue + cVar) + p);
-                tex.SetPixel(x, y, new Color(color.x, color.y, color.z));
+                tex.SetPixel(x, y, new Color(color.x, color.y, color.z, alpha));
             }
         }
         tex.filterMode = FilterMode.Point;

@@ -46,7 +46,7 @@ public class Units : MonoBehaviour
         Cell cell = null;
         foreach(Cell c in cells)
         {
-            if (Vector3.Distance(c.transform.position, pos) < closest.magnitude && c.id != faction)
+            if (Vector3.Distance(c.transform.position, pos) < Vector3.Distance(closest, pos) && c.id != faction)
             {
                 closest = c.transform.position;
                 cell = c;
@@ -63,7 +63,7 @@ public class Units : MonoBehaviour
         Item item = null;
         foreach (Item c in items)
         {
-            if (c.GetItemType() == itemType && Vector3.Distance(c.transform.position, pos) < closest.magnitude)
+            if (c.GetItemType() == itemType && Vector3.Distance(c.transform.position, pos) < Vector3.Distance(closest, pos))
             {
                 closest = c.transform.position;
                 item = c;
@@ -146,7 +146,7 @@ public class Units : MonoBehaviour
         else
         {
             cells.Remove(cell);
-            Destroy(cell);
+            Destroy(cell.gameObject);
         }
     }
     /// <summary>
@@ -272,7 +272,7 @@ public class Units : MonoBehaviour
             Destroy(nut.gameObject);
         }
         List<Item> tempList2 = new List<Item>();
-        tempList2.AddRange(nutrients.ToArray());
+        tempList2.AddRange(items.ToArray());
         foreach(Item item in tempList2)
         {
             RemoveItem(item);

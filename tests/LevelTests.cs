@@ -3,8 +3,24 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+// The engine stand-in keeps one scene for the process, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class LevelTests
 {
+    /// <summary>
+    /// A cell from the scene's prefab, filed under its faction as the level does.
+    /// </summary>
+    internal static Cell AddCell(Units units, int faction, Vector3 position)
+    {
+        Cell cell = units.spawner.SpawnCellPrefab(0).GetComponent<Cell>();
+        cell.transform.position = position;
+        cell.id = faction;
+        cell.units = units;
+        units.AddCell(cell, faction);
+        return cell;
+    }
+
     internal static string Label(string button)
     {
         return GameObject.Find(button).transform.GetChild(0).GetComponent<Text>().text;
@@ -47,5 +63,46 @@ public class LevelTests
         Vector3[] first = Scene.Load(7).units.cellFaction[3].Select(c => c.transform.position).ToArray();
         Vector3[] again = Scene.Load(7).units.cellFaction[3].Select(c => c.transform.position).ToArray();
         Assert.Equal(first, again);
+    }
+
+    [Fact]
+    public void UnitQueriesFindTheNearestAndKeepTheLists()
+    {
+        LevelManager level = Scene.Load(7);
+        Units units = level.units;
+        level.Restart();
+        Vector3 pos = new Vector3(10, 0, 0);
+        Cell near = AddCell(units, 2, new Vector3(9, 0, 0));
+        AddCell(units, 2, new Vector3(12, 0, 0));
+        AddCell(units, 3, pos);
+        Assert.Same(near, units.GetClosestCell(pos, 3));
+
+        GameObject nearNutrient = units.SpawnNutrient(null, new Vector3(9, 0, 0));
+        units.SpawnNutrient(null, new Vector3(12, 0, 0));
+        GameObject item = units.SpawnItem(null, pos);
+        Assert.Same(nearNutrient.GetComponent<Nutrient>(), units.GetClosestItem(pos, StaticTypes.Items.NUTRIENT));
+        Assert.Same(item.GetComponent<Item>(), units.GetClosestItem(new Vector3(12, 0, 0), StaticTypes.Items.ITEM));
+        Assert.Null(units.GetClosestItem(pos, StaticTypes.Items.MEAT));
+
+        units.AddUnit(near);
+        Assert.Equal(new Unit[] { near }, units.GetUnits());
+        units.RemoveUnit(near);
+        Assert.Empty(units.GetUnits());
+    }
+
+    [Fact]
+    public void RestartRemovesEveryCellAndDroppedNutrient()
+    {
+        LevelManager level = Scene.Load(7);
+        level.units.SpawnNutrient(1, new Vector3(60, 60, 0));
+        GameObject hunter = Object.FindObjectsOfType<Cell>().Single(c => c.id == -1).gameObject;
+        Host.Frame();
+        Object.FindObjectOfType<Menu>().RestartGame();
+        Host.Frame();
+        Assert.True(hunter == null);
+        Assert.Empty(Object.FindObjectsOfType<Cell>());
+        Assert.Empty(Object.FindObjectsOfType<Nutrient>());
+        Assert.Null(level.units.GetClosestItem(Vector3.zero, StaticTypes.Items.NUTRIENT));
+        Assert.All(level.drawHUD.text, label => Assert.EndsWith(": 0", label.text));
     }
 }
