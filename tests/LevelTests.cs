@@ -55,6 +55,11 @@ public class LevelTests
         Assert.Same(units, level.command.units);
         Assert.Same(level.command, level.drawHUD.ic);
         Assert.Same(units, level.fOW.units);
+        for (int i = 0; i < 100; i++)
+        {
+            Host.Frame();
+        }
+        Assert.Equal(0, Host.exceptionsLogged);
     }
 
     [Fact]

@@ -7,6 +7,8 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
+        // Destroyed at the end of this frame; physics and searches pass it over until then.
+        internal bool doomed;
         public virtual string name { get; set; }
 
         // As in Unity, a destroyed object compares equal to null.
@@ -82,7 +84,7 @@ namespace UnityEngine
         }
         internal bool inScene
         {
-            get { return !destroyed && !transform.root.gameObject.prefab; }
+            get { return !destroyed && !doomed && !transform.root.gameObject.prefab; }
         }
 
         public static GameObject Find(string name)
@@ -210,10 +212,6 @@ namespace UnityEngine
         public Transform root
         {
             get { return parentTransform == null ? this : parentTransform.root; }
-        }
-        public int childCount
-        {
-            get { return children.Count; }
         }
         public Transform GetChild(int index)
         {

@@ -66,8 +66,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
-        public float distance;
     }
 
     public static class Physics2D
@@ -80,7 +78,8 @@ namespace UnityEngine
         /// </summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
-            RaycastHit2D best = new RaycastHit2D { distance = float.MaxValue };
+            RaycastHit2D best = new RaycastHit2D();
+            float nearest = distance;
             direction = direction.normalized;
             foreach (Collider2D collider in Host.SceneComponents<Collider2D>())
             {
@@ -89,12 +88,13 @@ namespace UnityEngine
                     continue;
                 }
                 float t = collider is CircleCollider2D circle ? CastCircle(origin, direction, circle) : CastEdge(origin, direction, (EdgeCollider2D)collider);
-                if (t >= 0 && t <= distance && t < best.distance)
+                if (t >= 0 && t <= nearest)
                 {
-                    best = new RaycastHit2D { collider = collider, point = origin + direction * t, distance = t };
+                    nearest = t;
+                    best.collider = collider;
                 }
             }
-            return best.collider == null ? new RaycastHit2D() : best;
+            return best;
         }
 
         private static float CastCircle(Vector2 origin, Vector2 direction, CircleCollider2D circle)

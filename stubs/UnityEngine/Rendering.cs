@@ -131,10 +131,12 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// Keeps its textures and keywords.
+    /// </summary>
     public class Material : Object
     {
         private readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-        private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         private readonly HashSet<string> keywords = new HashSet<string>();
 
         public Material()
@@ -143,7 +145,6 @@ namespace UnityEngine
         public Material(Material source)
         {
             textures = new Dictionary<string, Texture>(source.textures);
-            floats = new Dictionary<string, float>(source.floats);
             keywords = new HashSet<string>(source.keywords);
         }
 
@@ -157,11 +158,6 @@ namespace UnityEngine
         }
         public void SetFloat(string name, float value)
         {
-            floats[name] = value;
-        }
-        public float GetFloat(string name)
-        {
-            return floats.TryGetValue(name, out float value) ? value : 0;
         }
         public void EnableKeyword(string keyword)
         {
@@ -254,24 +250,19 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// Keeps its size only: the kernel never runs, so the data is not needed.
+    /// </summary>
     public class ComputeBuffer
     {
-        private Array data;
         public int count { get; }
-        public int stride { get; }
 
         public ComputeBuffer(int count, int stride)
         {
             this.count = count;
-            this.stride = stride;
         }
-        public void SetData(Array source)
+        public void SetData(Array data)
         {
-            data = (Array)source.Clone();
-        }
-        public void GetData(Array destination)
-        {
-            Array.Copy(data, destination, data.Length);
         }
         public void Dispose()
         {
