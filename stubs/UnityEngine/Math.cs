@@ -76,9 +76,6 @@ namespace UnityEngine
             this.y = y;
             this.z = z;
         }
-        public Vector3(float x, float y) : this(x, y, 0)
-        {
-        }
 
         public static Vector3 zero
         {
