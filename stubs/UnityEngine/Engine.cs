@@ -55,7 +55,7 @@ namespace UnityEngine
         }
         public static bool GetKeyDown(string name)
         {
-            return GetKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), name.Replace(" ", ""), true));
+            return GetKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), name, true));
         }
         public static float GetAxisRaw(string axis)
         {
