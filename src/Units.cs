@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -278,13 +279,13 @@ public class Units : MonoBehaviour
             RemoveItem(item);
             Destroy(item.gameObject);
         }
-        foreach (Nutrient nut in tempList2)
+        foreach (Nutrient nut in tempList2.OfType<Nutrient>())
         {
             RemoveItem(nut);
             RemoveNutrient(nut);
             Destroy(nut.gameObject);
         }
-        foreach (Nutrient nut in tempList2)
+        foreach (Nutrient nut in tempList2.OfType<Nutrient>())
         {
             RemoveItem(nut);
             RemoveNutrient(nut);

@@ -100,6 +100,7 @@ public class LevelTests
     {
         LevelManager level = Scene.Load(7);
         level.units.SpawnNutrient(1, new Vector3(60, 60, 0));
+        level.units.SpawnItem(null, new Vector3(1, 1, 0));
         GameObject hunter = Object.FindObjectsOfType<Cell>().Single(c => c.id == -1).gameObject;
         Host.Frame();
         Object.FindObjectOfType<Menu>().RestartGame();
@@ -107,6 +108,7 @@ public class LevelTests
         Assert.True(hunter == null);
         Assert.Empty(Object.FindObjectsOfType<Cell>());
         Assert.Empty(Object.FindObjectsOfType<Nutrient>());
+        Assert.Empty(Object.FindObjectsOfType<Item>());
         Assert.Null(level.units.GetClosestItem(Vector3.zero, StaticTypes.Items.NUTRIENT));
         Assert.All(level.drawHUD.text, label => Assert.EndsWith(": 0", label.text));
     }
