@@ -320,6 +320,10 @@ namespace UnityEngine
         {
             return Math.Max(a, b);
         }
+        public static int Max(int a, int b)
+        {
+            return Math.Max(a, b);
+        }
         public static float Sin(float f)
         {
             return (float)Math.Sin(f);

@@ -259,6 +259,11 @@ namespace UnityEngine
 
         public ComputeBuffer(int count, int stride)
         {
+            // As in Unity, a buffer needs at least one element.
+            if (count <= 0)
+            {
+                throw new ArgumentException("A compute buffer needs a count above zero, not " + count);
+            }
             this.count = count;
         }
         public void SetData(Array data)
