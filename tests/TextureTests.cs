@@ -38,6 +38,15 @@ public class TextureTests
         Assert.Equal(player.x + 64, fog.revealers[0].x, 2);
         Assert.Equal(player.y + 64, fog.revealers[0].y, 2);
         Assert.Same(fog.tex, fog.GetComponent<Renderer>().material.GetTexture("_MainTex"));
+
+        // With no player cell left there is nothing to reveal, and the fog still updates.
+        level.units.RemoveCell(level.units.cellFaction[1][0]);
+        for (int i = 0; i < 25; i++)
+        {
+            Host.Frame();
+        }
+        Assert.Equal(0, Host.exceptionsLogged);
+        Assert.Equal(4, fog.fogCS.dispatches.Count);
     }
 
     [Fact]
