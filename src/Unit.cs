@@ -176,14 +176,15 @@ public class Unit : MonoBehaviour
                 point *= Random.Range(0f, Radius() * 10);
                 point += posi;
                 // The bounds assume a map centred on the origin, spanning half the width and
-                // height each way.
+                // height each way. A point past an edge is mirrored about the unit, back into the
+                // map.
                 if(point.x < -(units.map.mapWidth)/2 || point.x > (units.map.mapWidth) / 2)
                 {
-                    point.x = -point.x;
+                    point.x = 2 * posi.x - point.x;
                 }
                 if (point.y < -(units.map.mapHeight) / 2 || point.y > (units.map.mapHeight) / 2)
                 {
-                    point.y = -point.y;
+                    point.y = 2 * posi.y - point.y;
                 }
                 // Passing false discards any queued orders.
                 MoveTo(point, false);

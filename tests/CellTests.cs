@@ -68,6 +68,17 @@ public class CellTests
         Assert.Equal(cell.Radius(), cell.transform.localScale.x, 3);
         // A neutral cell drops a nutrient every 3 s and, sitting on it, eats it at once.
         Assert.Equal(neutralGrowth, neutral.growth - 1);
+
+        // A wander point past the map's edge is turned back into the map.
+        cell.idleMovement = true;
+        cell.transform.position = new Vector3(63.5f, -63.5f, 0);
+        for (int i = 0; i < 50; i++)
+        {
+            cell.movingToo = cell.transform.position;
+            cell.RandomMovement();
+            Assert.InRange(cell.movingToo.x, -64, 64);
+            Assert.InRange(cell.movingToo.y, -64, 64);
+        }
     }
 
     [Fact]
