@@ -34,6 +34,8 @@ public class MakeMap : MonoBehaviour
     }
     private void Generate()
     {
+        // The previous texture is released, since textures made at run time are not collected.
+        Destroy(tex);
         tex = HeightMap.generate2DHeightMap(WIDTH, HEIGHT, 0, 0, scale);
         tex.Apply();
         GameObject target = prefab != null ? prefab : gameObject;

@@ -34,7 +34,7 @@ public class Units : MonoBehaviour
         if(cellFaction == null)
         {
             // Runs only when SetFactions was not called before Start.
-            cellFaction = new List<Cell>[2];
+            SetFactions(2);
         }
     }
     /// <summary>
