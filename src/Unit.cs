@@ -247,6 +247,8 @@ public class Unit : MonoBehaviour
     {
         // The next order is taken only after arriving. An empty queue falls back to idle
         // wandering.
+        // A wander point that is never reached is kept: RandomMovement's 20-second timeout is
+        // only reached through Cell.MovePathFinding.
         if(MoveTo())
         {
             if (orders.Count > 0)
