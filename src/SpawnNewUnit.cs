@@ -11,27 +11,25 @@ public class SpawnNewUnit : MonoBehaviour
         // This builds a bare cell with no mesh, texture or settings assigned; callers must
         // configure it.
         GameObject go = new GameObject();
-        Cell cell = go.AddComponent<Cell>();
-        MeshFilter meshF = go.AddComponent<MeshFilter>();
-        MeshRenderer meshR = go.AddComponent<MeshRenderer>();
-        CircleCollider2D circle = go.AddComponent<CircleCollider2D>();
-        Rigidbody2D rb = go.AddComponent<Rigidbody2D>();
-        AudioSource source = go.AddComponent<AudioSource>();
-        TestingAnimations abilities = go.AddComponent<TestingAnimations>();
+        go.AddComponent<Cell>();
+        go.AddComponent<MeshFilter>();
+        go.AddComponent<MeshRenderer>();
+        go.AddComponent<CircleCollider2D>();
+        go.AddComponent<Rigidbody2D>();
+        go.AddComponent<AudioSource>();
+        go.AddComponent<TestingAnimations>();
 
 
         return go;
     }
-    public GameObject SpawnCellPrefab(int cell)
+    public GameObject SpawnCellPrefab(int index)
     {
         // The index must be within cellPrefabs; index 0 is used for neutral cells and hunters.
-        GameObject go = Object.Instantiate(cellPrefabs[cell]);
-        return go;
+        return Object.Instantiate(cellPrefabs[index]);
     }
-    public GameObject SpawnItemPrefab(int item)
+    public GameObject SpawnItemPrefab(int index)
     {
-        GameObject go = Object.Instantiate(nutrientPrefabs[item]);
-        return go;
+        return Object.Instantiate(nutrientPrefabs[index]);
     }
     public int CellNeutralPrefabs()
     {
