@@ -200,8 +200,8 @@ public class Units : MonoBehaviour
         // The copy keeps the source cell's id and is filed under that id.
         GameObject createdObject = Instantiate(cell.gameObject);
 
-        Cell cell1 = createdObject.GetComponent<Cell>();
-        AddCell(cell1, cell1.id);
+        Cell createdCell = createdObject.GetComponent<Cell>();
+        AddCell(createdCell, createdCell.id);
 
         return createdObject;
     }
@@ -216,8 +216,8 @@ public class Units : MonoBehaviour
         // The copy is filed under the given faction, but its id field stays as copied.
         GameObject createdObject = Instantiate(cell.gameObject);
 
-        Cell cell1 = createdObject.GetComponent<Cell>();
-        AddCell(cell1, faction);
+        Cell createdCell = createdObject.GetComponent<Cell>();
+        AddCell(createdCell, faction);
 
         return createdObject;
     }
@@ -226,17 +226,17 @@ public class Units : MonoBehaviour
         // Builds an empty GameObject at pos with a fresh Item component.
         GameObject createdObject = new GameObject();
         createdObject.transform.position = pos;
-        Item item1 = createdObject.AddComponent<Item>();
-        AddItem(item1);
+        Item createdItem = createdObject.AddComponent<Item>();
+        AddItem(createdItem);
         return createdObject;
     }
     public GameObject SpawnNutrient(Nutrient nut, Vector3 pos)
     {
         GameObject createdObject = new GameObject();
         createdObject.transform.position = pos;
-        Nutrient nut1 = createdObject.AddComponent<Nutrient>();
+        Nutrient createdNutrient = createdObject.AddComponent<Nutrient>();
         // Registered in the item list, so item searches can return it.
-        AddItem(nut1);
+        AddItem(createdNutrient);
         return createdObject;
     }
     public GameObject SpawnNutrient(int i, Vector3 pos)
@@ -245,9 +245,9 @@ public class Units : MonoBehaviour
         // afterwards.
         GameObject createdObject = spawner.SpawnItemPrefab(i);
         createdObject.transform.position = pos;
-        Nutrient nut1 = createdObject.GetComponent<Nutrient>();
-        AddItem(nut1);
-        nut1.units = this;
+        Nutrient createdNutrient = createdObject.GetComponent<Nutrient>();
+        AddItem(createdNutrient);
+        createdNutrient.units = this;
         return createdObject;
     }
     /// <summary>
@@ -258,34 +258,34 @@ public class Units : MonoBehaviour
     {
         // Iterates over a copy because RemoveCell changes cells, and changing a List inside its
         // own foreach throws.
-        List<Cell> tempList = new List<Cell>();
-        tempList.AddRange(cells.ToArray());
-        foreach (Cell c in tempList)
+        List<Cell> cellsCopy = new List<Cell>();
+        cellsCopy.AddRange(cells.ToArray());
+        foreach (Cell c in cellsCopy)
         {
             RemoveCell(c);
         }
         // Same copy-first pattern for nutrients.
-        List<Nutrient> tempList1 = new List<Nutrient>() ;
-        tempList1.AddRange(nutrients.ToArray());
-        foreach(Nutrient nut in tempList1)
+        List<Nutrient> nutrientsCopy = new List<Nutrient>() ;
+        nutrientsCopy.AddRange(nutrients.ToArray());
+        foreach(Nutrient nut in nutrientsCopy)
         {
             nutrients.Remove(nut);
             Destroy(nut.gameObject);
         }
-        List<Item> tempList2 = new List<Item>();
-        tempList2.AddRange(items.ToArray());
-        foreach(Item item in tempList2)
+        List<Item> itemsCopy = new List<Item>();
+        itemsCopy.AddRange(items.ToArray());
+        foreach(Item item in itemsCopy)
         {
             RemoveItem(item);
             Destroy(item.gameObject);
         }
-        foreach (Nutrient nut in tempList2.OfType<Nutrient>())
+        foreach (Nutrient nut in itemsCopy.OfType<Nutrient>())
         {
             RemoveItem(nut);
             RemoveNutrient(nut);
             Destroy(nut.gameObject);
         }
-        foreach (Nutrient nut in tempList2.OfType<Nutrient>())
+        foreach (Nutrient nut in itemsCopy.OfType<Nutrient>())
         {
             RemoveItem(nut);
             RemoveNutrient(nut);
