@@ -65,18 +65,18 @@ public class MyFogOfWar : MonoBehaviour
         fogCS.SetFloat("blur", 0.9f);
         // The stride of 8 bytes matches one float2. A buffer needs at least one element, so with
         // no revealers it holds one that revealerCount leaves unread.
-        ComputeBuffer computeBuffer = new ComputeBuffer(Mathf.Max(revealers.Length, 1), sizeof(float) * 2);
-        computeBuffer.SetData(revealers);
-        fogCS.SetBuffer(fogKernelHandle, "revealers", computeBuffer);
-        ComputeBuffer computeBuffer1 = new ComputeBuffer(Mathf.Max(sight.Length, 1), sizeof(float));
-        computeBuffer1.SetData(sight);
-        fogCS.SetBuffer(fogKernelHandle, "sight", computeBuffer1);
+        ComputeBuffer revealerBuffer = new ComputeBuffer(Mathf.Max(revealers.Length, 1), sizeof(float) * 2);
+        revealerBuffer.SetData(revealers);
+        fogCS.SetBuffer(fogKernelHandle, "revealers", revealerBuffer);
+        ComputeBuffer sightBuffer = new ComputeBuffer(Mathf.Max(sight.Length, 1), sizeof(float));
+        sightBuffer.SetData(sight);
+        fogCS.SetBuffer(fogKernelHandle, "sight", sightBuffer);
         // Rounded up, so a width of 70 gives 9 groups and the edge texels are written too.
         fogCS.Dispatch(fogKernelHandle, (resolutionX + 7) / 8, (resolutionY + 7) / 8, 1);
         GetComponent<Renderer>().material.SetTexture("_MainTex", tex);
         // Both buffers are rebuilt on every update, so they are released each time.
-        computeBuffer.Dispose();
-        computeBuffer1.Dispose();
+        revealerBuffer.Dispose();
+        sightBuffer.Dispose();
     }
     /// <summary>
     /// Seven revealers that drift with time. Zero sights become 10, 20 … 70, and an existing array
