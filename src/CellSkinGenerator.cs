@@ -17,8 +17,8 @@ public static class CellSkinGenerator
     }
     static Texture2D Skin(Texture2D tex, int radius)
     {
-        float[] inner = RandomValues();
-        float[] outter = RandomValues();
+        float[] rimValues = RandomValues();
+        float[] fillValues = RandomValues();
         // 95% of the radius, truncated; radius 20 gives 19.
         int innerSize = (int)(radius - radius * 0.05f);
         // Offsets run from -radius to radius-1, shifted by radius into pixels 0 to 2·radius-1.
@@ -33,13 +33,11 @@ public static class CellSkinGenerator
                 }
                 else if(pos.magnitude < innerSize)
                 {
-                        // As named, the outter values fill the disc inside innerSize and the inner
-                        // values fill the rim.
-                        tex.SetPixel(x + radius, y + radius, outter.GetPixel());
+                        tex.SetPixel(x + radius, y + radius, fillValues.GetPixel());
                 }
                 else
                 {
-                    tex.SetPixel(x + radius, y + radius, inner.GetPixel());
+                    tex.SetPixel(x + radius, y + radius, rimValues.GetPixel());
                 }
             }
         }
