@@ -8,7 +8,7 @@ public static class HeightMap
     /// </summary>
     public static Texture2D generate2DHeightMap(int width = 128, int height = 128, int xOffset = 0, int yOffset = 0, float scale = 1f, float frequency = 1f, float amplitude = 1f, float persistance = 1f, float lacunarity = 1f, int octaves = 1)
     {
-        Texture2D whiteNoise = new Texture2D(width, height);
+        Texture2D tex = new Texture2D(width, height);
         Color[] pixels = new Color[width * height];
         float xCord;
         float yCord;
@@ -42,7 +42,7 @@ public static class HeightMap
             }
         }
         // Apply is not called here, so callers must call it.
-        whiteNoise.SetPixels(pixels);
-        return whiteNoise;
+        tex.SetPixels(pixels);
+        return tex;
     }
 }
