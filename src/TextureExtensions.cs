@@ -154,9 +154,7 @@ public static class TextureExtensions
         tex.filterMode = FilterMode.Trilinear;
         tex.wrapMode = TextureWrapMode.Clamp;
         tex.Apply();
-        byte[] bytes;
-        bytes = tex.EncodeToPNG();
-        return bytes;
+        return tex.EncodeToPNG();
     }
     public static Texture2D LoadTexture(string filename)
     {
