@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using MyExtensions;
 using UnityEngine.UI;
@@ -75,8 +74,8 @@ public class DrawHUD : MonoBehaviour
         GameObject panel = new GameObject("Panel");
         panel.layer = gameObject.layer;
         panel.transform.SetParent(transform);
-        Image startImage = panel.AddComponent<Image>();
-        startImage.color = new Color(1f, 1f, 1f, 1f);
+        Image panelImage = panel.AddComponent<Image>();
+        panelImage.color = new Color(1f, 1f, 1f, 1f);
         panel.transform.position = new Vector2(0, pos.y*2);
         // The panel's x scale is twice the number of resources.
         panel.transform.localScale = new Vector2(text.Length*2, 0.7f);
@@ -101,16 +100,15 @@ public class DrawHUD : MonoBehaviour
 
     public string[] DefaultResources() 
     {
-        String[] temp = {"Cells" };  
-        return temp;  
+        return new string[] { "Cells" };
     }
 
     /// <summary>
     /// i must be below resources.Length, and DrawResourcePanel must have run.
     /// </summary>
-    public void UpdateText(int i, double j)
+    public void UpdateText(int i, double amount)
     {
-        amounts[i] = j;
+        amounts[i] = amount;
         text[i].text = resources[i] + ": " + amounts[i];
     }
 
@@ -134,7 +132,7 @@ public class DrawHUD : MonoBehaviour
         // the next press: false shows "Wandering", then true shows "Idle".
         ic.SetCellsIdle(idle);
         txt.text = idle ? "Idle" : "Wandering";
-        idle = idle ? false : true;
+        idle = !idle;
     }
 
 }
