@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public class Menu : MonoBehaviour
 {
-    private Canvas master;
+    private Canvas canvas;
     public Font font;
     public GameObject dropDownPrefab;
     public SongList songList;
@@ -17,7 +17,7 @@ public class Menu : MonoBehaviour
     void Awake()
     {
         // Cached here, so DrawMenu must run after Awake.
-        master = gameObject.GetComponent<Canvas>(); 
+        canvas = gameObject.GetComponent<Canvas>(); 
     }
 
     public void Update(){ 
@@ -28,8 +28,8 @@ public class Menu : MonoBehaviour
     public void DrawMenu()
     {
         GameObject quitButton = new GameObject("Quit Button");
-        Text buttText = quitButton.CreateButton(master, font);
-        buttText.text = "Quit";
+        Text quitText = quitButton.CreateButton(canvas, font);
+        quitText.text = "Quit";
         quitButton.GetComponent<RectTransform>().SetLeftBottomPosition(new Vector2(-GetComponentInParent<RectTransform>().rect.xMax, 0f));
         
         Debug.Log(GetComponentInParent<RectTransform>().rect.xMax + " " + GetComponentInParent<RectTransform>().rect.yMax);

@@ -16,10 +16,10 @@ namespace MyExtensions
         {
             button.layer = canvas.gameObject.layer;
             button.transform.SetParent(canvas.transform);
-            Button startButton = button.AddComponent<Button>();
-            Image startImage = button.AddComponent<Image>();
+            Button buttonComponent = button.AddComponent<Button>();
+            Image image = button.AddComponent<Image>();
             // The Image is what shows the button's colour transitions.
-            startButton.targetGraphic = startImage;
+            buttonComponent.targetGraphic = image;
 
             GameObject label = new GameObject("Text");
             Text text = label.AddComponent<Text>();
@@ -39,9 +39,9 @@ namespace MyExtensions
         {
             dropDown.layer = canvas.gameObject.layer;
             dropDown.transform.SetParent(canvas.transform);
-            Dropdown startButton = dropDown.AddComponent<Dropdown>();
-            Image startImage = dropDown.AddComponent<Image>();
-            startButton.targetGraphic = startImage;
+            Dropdown dropDownComponent = dropDown.AddComponent<Dropdown>();
+            Image image = dropDown.AddComponent<Image>();
+            dropDownComponent.targetGraphic = image;
 
             GameObject label = new GameObject("Text");
             Text text = label.AddComponent<Text>();
