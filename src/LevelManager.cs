@@ -119,7 +119,7 @@ public class LevelManager : MonoBehaviour
         {
             GameObject go = spawner.SpawnCellPrefab(0);
             Cell cell = go.GetComponent<Cell>();
-            units.AddCell(cell, (0));
+            units.AddCell(cell, 0);
 
             cell.id = 0;
             cell.growth = -50f;
