@@ -108,16 +108,16 @@ public class IssueCommand : MonoBehaviour
                 if(hit.transform.gameObject.layer != LayerMask.NameToLayer("UI"))
                 foreach (Cell cell in selectedObjects)
                 {
-                    // Holding Left Control passes true as MoveTo's flag.
+                    // Holding Left Control passes true as MoveTo's addToQueue.
                     Move(cell, hit.point, Input.GetKey(KeyCode.LeftControl));
                 }
             }
         }
     }
 
-    public void Move(Cell cell, Vector3 pos, bool flag)
+    public void Move(Cell cell, Vector3 pos, bool addToQueue)
     {
-        cell.MoveTo(pos, flag);
+        cell.MoveTo(pos, addToQueue);
     }
 
     public bool IsWithinSelectionBounds(GameObject gameObject)
@@ -150,22 +150,22 @@ public class IssueCommand : MonoBehaviour
     /// <summary>
     /// Only id 1, move, is handled. Other ids do nothing.
     /// </summary>
-    public void CommandType(int id, Unit unit, Vector3 pos, bool flag)
+    public void CommandType(int id, Unit unit, Vector3 pos, bool addToQueue)
     {
         switch (id)
         {
             case 1:
-                unit.MoveTo(pos, flag);
+                unit.MoveTo(pos, addToQueue);
                 break;
         }
     }
 
-    public void SetCellsIdle(bool flag)
+    public void SetCellsIdle(bool idle)
     {
         for (int i = 0; i < selectedObjects.Count; i++)
         {
             // Only selected cells whose id equals faction are changed.
-            if (selectedObjects[i].id == faction) selectedObjects[i].idleMovement = flag;
+            if (selectedObjects[i].id == faction) selectedObjects[i].idleMovement = idle;
         }
     }
 }

@@ -217,13 +217,13 @@ public class Unit : MonoBehaviour
     /// THe overloaded function for the unit movement that determinesif the move is adding to the queue or getting rid of the queue 
     /// </summary>
     /// <param name="point">The position that the unit needs to arrive to</param>
-    /// <param name="flag">IF you want to add to the current queue</param>
+    /// <param name="addToQueue">IF you want to add to the current queue</param>
     /// <returns>Returns true or false if the unit has arrived to the destination</returns>
-    public virtual bool MoveTo(Vector3 point, bool flag)
+    public virtual bool MoveTo(Vector3 point, bool addToQueue)
     {
         // True appends to the queue and keeps the current target. False replaces the target and
         // empties the queue.
-        if(flag)
+        if(addToQueue)
         {
             orders.Enqueue(point);
         }
